@@ -1,0 +1,17 @@
+using System;
+using Boo.Lang;
+
+/// <summary>
+/// Values are serialized as integers, so keep their numbering stable.
+/// </summary>
+[Serializable]
+public enum AAMode
+{
+	FXAA2 = 0,
+	FXAA3Console = 1,
+	FXAA1PresetA = 2,
+	FXAA1PresetB = 3,
+	NFAA = 4,
+	SSAA = 5,
+	DLAA = 6
+}
