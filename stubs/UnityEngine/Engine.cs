@@ -168,9 +168,14 @@ namespace UnityEngine
         public static int targetFrameRate, loadedLevel;
         /// <summary>The builders of the levels, by index, that the host registers.</summary>
         public static Dictionary<int, Action> levels = new Dictionary<int, Action>();
-        internal static int pendingLevel = -1;
-        /// <summary>Clears the scene and builds level index again, before the next frame.</summary>
-        public static void LoadLevel(int index) => pendingLevel = index;
+        /// <summary>Clears the scene and pending invokes, and builds level index again.</summary>
+        public static void LoadLevel(int index)
+        {
+            loadedLevel = index;
+            Host.objects.Clear();
+            Host.pending.Clear();
+            levels[index]();
+        }
     }
 
     public static class QualitySettings
@@ -188,7 +193,7 @@ namespace UnityEngine
     public static class Host
     {
         public static List<GameObject> objects = new List<GameObject>();
-        static List<(float due, Action act)> pending = new List<(float, Action)>();
+        internal static List<(float due, Action act)> pending = new List<(float, Action)>();
         static float physicsTime;
 
         internal static void Later(float seconds, Action act) => pending.Add((Time.time + seconds, act));
@@ -207,7 +212,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<T> Live<T>() where T : Component =>
-            objects.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>().ToList());
+            objects.ToList().Where(g => g.activeInHierarchy && objects.Contains(g)).SelectMany(g => g.components.OfType<T>().ToList());
 
         static void SendAll(string method, params object[] args)
         {
@@ -220,14 +225,6 @@ namespace UnityEngine
         /// that fall due.</summary>
         public static void Frame(float seconds)
         {
-            if (Application.pendingLevel >= 0)
-            {
-                objects.Clear();
-                pending.Clear();
-                Application.loadedLevel = Application.pendingLevel;
-                Application.pendingLevel = -1;
-                Application.levels[Application.loadedLevel]();
-            }
             Time.deltaTime = seconds;
             Time.time += seconds * Time.timeScale;
             foreach (var b in Live<MonoBehaviour>())
