@@ -152,9 +152,17 @@ public static class Level0
         else throw new ArgumentException("unknown command");
     }
 
-    static void Wait(float seconds)
+    /// <summary>
+    /// Runs frames of 0.02 s for seconds, e.g. 50 frames for 1 s.
+    /// </summary>
+    public static void Run(float seconds)
     {
         for (int frame = 0; frame < Math.Round(seconds / 0.02f); frame++) Host.Frame(0.02f);
+    }
+
+    static void Wait(float seconds)
+    {
+        Run(seconds);
         var bus = Control.newVehicle;
         Console.WriteLine(FormattableString.Invariant($"t {Time.time:F2} bus {(bus ? bus.transform.position + " speed " + bus.rigidbody.velocity.magnitude.ToString("F1", CultureInfo.InvariantCulture) : "none")} hud \"{Control.hud.GetComponent<Text>().text}\" picked {Game.CurrentPickPeople} dropped {Game.CurrentDropPeople} station {Arrow.stationNo}"));
     }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -20,10 +19,7 @@ public class GameTests
         Level0.Load();
     }
 
-    static void Run(float seconds)
-    {
-        for (int frame = 0; frame < Math.Round(seconds / 0.02f); frame++) Host.Frame(0.02f);
-    }
+    static void Run(float seconds) => Level0.Run(seconds);
 
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{expected} is not {actual}");
 
