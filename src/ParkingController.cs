@@ -67,7 +67,7 @@ public virtual void OnTriggerStay (Collider other) {
 		controllerScript.BreaknReverseClick(0);
 		float d1 = Vector3.Distance (point.transform.position ,G1.transform.position);
 		float d2 = Vector3.Distance (point.transform.position, G2.transform.position);
-		GameSounds.GateAudioSource.Play();
+		if(GameSounds.GateAudioSource) GameSounds.GateAudioSource.Play();
 		// The bus is parked at the gate nearer to point. When both distances are equal, gate 2 is
 		// chosen.
 		if(d1 < d2)

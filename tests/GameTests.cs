@@ -206,11 +206,12 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(0, 0, 2)]
-    [InlineData(1, 4, 5)]
-    public void ADropOffStopLetsPeopleOut(int station, int tally, int expectedTally)
+    [InlineData(0, 0, 2, true)]
+    [InlineData(1, 4, 5, false)]
+    public void ADropOffStopLetsPeopleOut(int station, int tally, int expectedTally, bool gateClip)
     {
         var people = Level0.DropStop.People;
+        if (!gateClip) Level0.Sounds.GateAudioClip = null;
         Vector3 standing = people[0].transform.position;
         (Level0.Arrow.stationNo, Level0.Game.CurrentDropPeople, Level0.Game.NoOfDropPeoples) = (station, tally, 5);
         Run(1.5f);
