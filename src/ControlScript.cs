@@ -293,14 +293,14 @@ public class ControlScript : MonoBehaviour
                 vehicleIndex = SelectedVehicle;
                 automaticShift = isAutomaticShift;
                 boostType = boostTypeNum;
-                QualitySettings.SetQualityLevel((int)qualityLevelZeroOrOne);
+                QualitySettings.SetQualityLevel(qualityLevelZeroOrOne);
                 metricUnits = isMetricUnit;
             }
             // -1 means no vehicle has been chosen yet.
             if (vehicleIndex != -1) {
 		        // SelectedVehicle must index into vehicles, so the default 12 needs at least 13
 		        // entries.
-		        vehicle = vehicles[vehicleIndex] as GameObject;
+		        vehicle = vehicles[vehicleIndex];
 		        newVehicle = Instantiate(vehicle, spawnPointSet[GameConstants.LevelNo], Quaternion.LookRotation(spawnRotation[GameConstants.LevelNo], Vector3.up)) as GameObject;
 		        newVehicleScript = newVehicle.GetComponent(typeof(VehicleParent)) as VehicleParent;
 		        newVehicleScript.autoShift = automaticShift;

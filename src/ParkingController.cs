@@ -119,11 +119,10 @@ public virtual void ManagePickPeople () {
 /// 12, which is clamped to 10. With an empty People array, the check never finishes.
 /// </summary>
 public virtual void PickPeopleChecking () {
-	bool check = true;
 	int count = 0;
 	for (int i = 0; i < People.Length; i++) {
 		MoveToBus MTB = People[i].GetComponent<MoveToBus>();
-		if (MTB.isPoliceInBus==check) {
+		if (MTB.isPoliceInBus) {
 			count++;
 				Debug.Log("count "+count+"People.Length "+People.Length);
 			if (count==People.Length) {
@@ -172,11 +171,10 @@ public virtual void ManageDropPeople () {
 /// Mirrors PickPeopleChecking, but uses isPoliceOutBus and the drop tally.
 /// </summary>
 public virtual void DropPeopleChecking () {
-	bool check = true;
 	int count = 0;
 	for (int i = 0; i < People.Length; i++) {
 		MoveToBus MTB = People[i].GetComponent<MoveToBus>();
-		if (MTB.isPoliceOutBus==check) {
+		if (MTB.isPoliceOutBus) {
 			count++;
 				Debug.Log("count "+count+"People.Length "+People.Length);
 			if (count==People.Length) {

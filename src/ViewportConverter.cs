@@ -10,9 +10,7 @@ public class ViewportConverter : MonoBehaviour
     /// </summary>
     public static Vector2 NormalViewPos(Vector2 pos)
     {
-        Vector2 screenPos;
-        screenPos = new Vector2(pos.x * Screen.width, pos.y * Screen.height);
-        return screenPos;
+        return new Vector2(pos.x * Screen.width, pos.y * Screen.height);
     }
 
     public virtual void Main()
