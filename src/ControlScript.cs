@@ -214,7 +214,7 @@ public class ControlScript : MonoBehaviour
     /// <param name="raceInput"></param>
     public virtual void BreaknReverseClick(float raceInput) => newVehicleScript.BreaknReverseController(raceInput);
 
-    public virtual void ArrowSteeringClick(float aInput) => newVehicleScript.StreeingControl(aInput);
+    public virtual void ArrowSteeringClick(float aInput) => newVehicleScript.SteeringControl(aInput);
 
     public virtual void ArrowVerticalClick(float aInput) => newVehicleScript.VerticalInputControl(aInput);
 

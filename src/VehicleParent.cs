@@ -35,7 +35,7 @@ public class VehicleParent : MonoBehaviour
 
     public virtual void RaceController(float input) => raceInput = input;
     public virtual void BreaknReverseController(float input) => brakeInput = input;
-    public virtual void StreeingControl(float input) => steerInput = input;
+    public virtual void SteeringControl(float input) => steerInput = input;
     /// <summary>
     /// Up (1) races, down (-1) brakes and reverses.
     /// </summary>
