@@ -244,38 +244,38 @@ public class ControlScript : MonoBehaviour
     /// <summary>
     /// Performs the EbrakeInput Function
     /// </summary>
-    /// <param name="raceInput"></param>
-    public virtual void HandBreakDownEI(float raceInput) => newVehicleScript.HandBreakEbrakeInput(raceInput);
+    /// <param name="ebrakeInput"></param>
+    public virtual void HandBreakDownEI(float ebrakeInput) => newVehicleScript.HandBreakEbrakeInput(ebrakeInput);
 
     /// <summary>
     /// Used for perform the break press operation 
     /// </summary>
-    /// <param name="raceInput"></param>
-    public virtual void HandBreakEB(bool raceInput) => newVehicleScript.HandBreakEbrakeButton(raceInput);
+    /// <param name="pressed"></param>
+    public virtual void HandBreakEB(bool pressed) => newVehicleScript.HandBreakEbrakeButton(pressed);
 
     /// <summary>
     /// Used for performing EB button down function
     /// </summary>
-    /// <param name="raceInput"></param>
-    public virtual void HandBreakEBD(bool raceInput) => newVehicleScript.HandBreakEbrakeButtonDown(raceInput);
+    /// <param name="pressed"></param>
+    public virtual void HandBreakEBD(bool pressed) => newVehicleScript.HandBreakEbrakeButtonDown(pressed);
 
     /// <summary>
     /// Performs the boostButton press operation
     /// </summary>
-    /// <param name="raceInput"></param>
-    public virtual void BBPress(bool raceInput) => newVehicleScript.boostButtonPress(raceInput);
+    /// <param name="pressed"></param>
+    public virtual void BBPress(bool pressed) => newVehicleScript.boostButtonPress(pressed);
 
     /// <summary>
     /// Performs the boostButtonDownPress
     /// </summary>
-    /// <param name="raceInput"></param>
-    public virtual void BBDPress(bool raceInput) => newVehicleScript.boostButtonDownPress(raceInput);
+    /// <param name="pressed"></param>
+    public virtual void BBDPress(bool pressed) => newVehicleScript.boostButtonDownPress(pressed);
 
     /// <summary>
     /// Performs the boostButtonUpPress
     /// </summary>
-    /// <param name="raceInput"></param>
-    public virtual void BBUPress(bool raceInput) => newVehicleScript.boostButtonUpPress(raceInput);
+    /// <param name="pressed"></param>
+    public virtual void BBUPress(bool pressed) => newVehicleScript.boostButtonUpPress(pressed);
 
     public virtual void BoostRaceClick(float raceInput) { }
 
