@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A test for each job of shared/JOBS.md, on level 0 as the start builds it.
+/// A test for each thing the game does, on level 0 as the start builds it.
 /// </summary>
 public class GameTests
 {
